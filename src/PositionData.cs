@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no data and takes no arguments.
+/// </summary>
+public class PositionData {
+	public PositionData() {
+		
+	}
+}
