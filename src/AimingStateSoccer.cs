@@ -1,5 +1,4 @@
 using UnityEngine;
-using MachineStateInterface;
 
 public class AimingStateSoccer : SKState<Soccer>
 {

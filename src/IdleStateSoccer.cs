@@ -1,5 +1,4 @@
 using UnityEngine;
-using MachineStateInterface;
 
 /// <summary>
 /// Waits for a click on the object tagged "foot" or "canon", then switches to aiming.

@@ -21,6 +21,7 @@ public class Localization : MonoBehaviour
         LATIN,          //Latin.
         PORTUGUESE,     //Portugal Portuguese.
         RUSSIAN,        //Russian.
+        NUM_LANGS,
         NUM_LANGUGAGES  //super hideous hack! the Hash table was already in use, and the database id's are
                         //inverted from what our project uses... so we're assuming that this enum list stays
                         //current with the languages available in the project.

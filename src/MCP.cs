@@ -479,7 +479,7 @@ public class MCP : MonoBehaviour
 	//	Flurry Methods
 	//
 	
-	public void LogFlurryEvent(string eventName, bool isTimed)
+	public void LogFlurryEvent(string eventName, bool isTimed = false)
 	{
 		Debug.Log("*********<Android> LogFlurryEvent: " + eventName);
 		FlurryAndroid.logEvent(eventName, isTimed);
@@ -593,7 +593,7 @@ public class MCP : MonoBehaviour
 	
 	public void SetStartMenu(FrontEndManager.eMenus startMenu)
 	{
-		if((int)startMenu >= (int)FrontEndManager.eMenus.NO_MENU)
+		if((int)startMenu >= (int)FrontEndManager.eMenus.NUM_MENUS)
 		{
 			Debug.LogError("ERROR: invalid start menu " + startMenu.ToString());
 			return;

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// The Platform of the device the game runs on.
+/// </summary>
+public static class Platforms
+{
+	public static Platform platform
+	{
+		get
+		{
+			switch (Application.platform)
+			{
+				case RuntimePlatform.Android:
+					return Platform.Android;
+				case RuntimePlatform.IPhonePlayer:
+					if (SystemInfo.deviceModel.StartsWith("iPad"))
+					{
+						return Platform.iPad;
+					}
+					return Screen.width >= 960 || Screen.height >= 960 ? Platform.iPhoneRetina : Platform.iPhone;
+				default:
+					return Platform.Standalone;
+			}
+		}
+	}
+}
