@@ -169,7 +169,8 @@ public class FrontEndManager : MonoBehaviour
 		m_HighScores = new int[5, NUM_HIGH_SCORES];
 		
 		// init the buttons
-		m_StoreMenuButtons[3].AddValueChangedDelegate(ButtonChangedDelegate);
+		for (int i = 0; i < 4; i++)
+			m_StoreMenuButtons[i].AddValueChangedDelegate(ButtonChangedDelegate);
 		
 		// go through all the high scores and add them
 		for (int i = 0; i < 5; i++)
@@ -200,6 +201,8 @@ public class FrontEndManager : MonoBehaviour
 		
 		InitChooseEventMenu();
 		
+		if (m_MCP.GetStartMenu() == eMenus.STANDINGS_MENU)
+			MMStandingsButton();
 		m_MCP.SetStartMenu(FrontEndManager.eMenus.MAIN_MENU);
 	}
 		
@@ -988,7 +991,7 @@ public class FrontEndManager : MonoBehaviour
 		bool fencingBought 	= m_MCP.IsInAppPurchased(MCP.eInAppPurchases.FENCING_EVENT);
 		bool swimmingBought = m_MCP.IsInAppPurchased(MCP.eInAppPurchases.SWIMMING_EVENT);
 		
-		if (!fencingBought)
+		if (!swimmingBought)
 		{
 			m_EventsScrollList.AddItem(m_EventsListItems[5]);
 		}
@@ -997,7 +1000,7 @@ public class FrontEndManager : MonoBehaviour
 			m_EventsScrollList.AddItem(m_EventsListItems[3]);
 		}
 		
-		if (!swimmingBought)
+		if (!fencingBought)
 		{
 			m_EventsScrollList.AddItem(m_EventsListItems[6]);
 		}
@@ -1093,7 +1096,7 @@ public class FrontEndManager : MonoBehaviour
 				m_StoreMenuButtons[3] = allUIButt;
 			    // The delegate is added to the button found here, which may be a different object
 			    // from the one set up in Start.
-			    m_StoreMenuButtons[3].AddValueChangedDelegate(ButtonChangedDelegate);
+			    m_StoreMenuButtons[3].SetValueChangedDelegate(ButtonChangedDelegate);
 			}
 			else
 			{

@@ -126,6 +126,7 @@ public class MCP : MonoBehaviour
 
 		if(thisInstance != null && thisInstance != this)
 		{
+			thisInstance.OnEnable();
 			DestroyImmediate(this.gameObject);
 			return;
 		}
@@ -221,13 +222,15 @@ public class MCP : MonoBehaviour
 			}
 		}
 
-		m_EventNames = new string[,]{{"100m Dash","Soccer","Boxing","Swimming","Fencing"},
+		m_EventNames = new string[,]{{"Atletismo","Soccer","Boxe","Natação","Esgrima"},
+									 {"100m Dash","Soccer","Boxing","Swimming","Fencing"},
 									 {"Laufen","Soccer","Boxen","Schwimmen","Fechten"},
 									 {"Atletismo","Soccer","Boxeo","Natación","Esgrima"},
 									 {"Course à pied","Soccer","Boxe","Natation","Escrime"},
 									 {"Corsa","Soccer","Boxe","Nuoto","Scherma"},
 									 {"Carrera","Soccer","Boxeo","Natación","Esgrima"},
 									 {"Atletismo","Soccer","Boxe","Natação","Esgrima"},
+									 {"Бег на 100 м","Soccer","Бокс","Плавание","Фехтование"},
 									 {"跑调","Soccer","拳击","游泳","击剑"}};
 
 		m_LatestScorePrefsStrings = new string[]{"latestDashScore", "latestSoccerScore", "latestBoxingScore", "latestSwimScore", "latestFencingScore"};
@@ -256,6 +259,7 @@ public class MCP : MonoBehaviour
 		{
 			Debug.Log("******** First run");
 			PlayerPrefs.SetInt("firstRun", 1);
+			PlayerPrefs.SetInt("firstSoccer", 1);
 			m_Settings.musicVolume = 0.75f;
 			PlayerPrefs.SetFloat(m_SettingsPrefsStrings[(int)eSettings.MUSIC_VOLUME], m_Settings.musicVolume);
 			m_Settings.sfxVolume = 0.75f;
