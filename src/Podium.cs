@@ -40,6 +40,7 @@ public class Podium : MonoBehaviour
 	{
 		Localization.SetupCurrentLanguage();
 		Localization.Localize();
+		m_BGButton.AddValueChangedDelegate(PodiumButton);
 
 		if (Application.platform == RuntimePlatform.Android)
 		{

@@ -220,7 +220,7 @@ public class RaceGameState : IGameStateController
 			{
 				_inputWorldCoords.z = target.transform.position.z - 1;
 			}
-			else if(_inputWorldCoords.y > _gameController.laneY[_gameData.level - 1])
+			else if(_inputWorldCoords.y > _gameController.laneY[_gameController.aladeenLane[_gameData.level - 1]])
 			{
 				_inputWorldCoords.z = GameController.LANE_1_Z - _gameController.aladeenLane[_gameData.level - 1] - 1;
 			}

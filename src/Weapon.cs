@@ -10,6 +10,6 @@ public class Weapon : MonoBehaviour
 	{
 		// radius is the length of weaponCoords, so (3,4) gives 5.
 		radius = Mathf.Sqrt(weaponCoords.x*weaponCoords.x + weaponCoords.y*weaponCoords.y);
-		angle = Mathf.Tan(weaponCoords.y/weaponCoords.x);
+		angle = Mathf.Atan2(weaponCoords.y, weaponCoords.x);
 	}
 }
