@@ -57,8 +57,9 @@ public class HelpScreen : MonoBehaviour
         else if (!_tapIndicator.active)
         {
             // The tap sits 22 units left of the finger and one unit nearer than it by default.
+            Vector3 fingerOnScreen = Camera.main.WorldToScreenPoint(_finger.transform.position);
             _tapIndicator.GetComponent<EZScreenPlacement>().PositionOnScreen(
-                new Vector3(_finger.transform.position.x - 22, _finger.transform.position.y, tapZ));
+                new Vector3(fingerOnScreen.x - 22, fingerOnScreen.y, tapZ));
             _tapIndicator.active = true;
 
             //play animation
