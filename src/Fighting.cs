@@ -277,6 +277,7 @@ public class Fighting : MonoBehaviour
 		}
 		
 		ResourceFactory.eventName = eventName;
+		ResourceFactory.level = round+1;
 		
 		int opInd = 0;
 		if (round > 0)
