@@ -83,6 +83,24 @@ public static class Build
 		return clips;
 	}
 
+	public static AudioSource[] Sources(string prefix, GameObject parent, int count)
+	{
+		AudioSource[] sources = new AudioSource[count];
+		for (int i = 0; i < count; i++)
+		{
+			sources[i] = Source(prefix + (i + 1), parent);
+		}
+		return sources;
+	}
+
+	public static readonly string[] Languages = { "BR", "EN", "DE", "ES", "FR", "IT", "LA", "PT", "RU" };
+
+	// The roots that Localization.Localize switches off but for the player's language.
+	public static GameObject[] LanguageRoots(GameObject parent = null)
+	{
+		return System.Array.ConvertAll(Languages, language => Obj(language, parent));
+	}
+
 	public static BoxCollider Box(GameObject go, float width, float height, float depth = 10)
 	{
 		BoxCollider box = go.AddComponent<BoxCollider>();

@@ -22,12 +22,6 @@ public class FightTests
 		return play;
 	}
 
-	static string[] Shown(Play play, string name)
-	{
-		return Regex.Matches(play.Do("look"), @"^\s+" + Regex.Escape(name) + @" at -?\d+ -?\d+ ""([^""]*)""", RegexOptions.Multiline)
-			.Select(m => m.Groups[1].Value).ToArray();
-	}
-
 	// Watches the screen until a target is up; its screen point.
 	static string Target(Play play)
 	{
@@ -59,15 +53,6 @@ public class FightTests
 		}
 	}
 
-	static void WaitFor(Play play, string scene)
-	{
-		for (int i = 0; i < 40 && !play.Do("scene").Contains("scene: " + scene + "\n"); i++)
-		{
-			play.Do("wait 0.5");
-		}
-		Assert.Contains("scene: " + scene + "\n", play.Do("scene"));
-	}
-
 	static PackedSprite Opponent()
 	{
 		return Engine.SceneObjects.First(go => go.name.StartsWith("opponentBody0")).GetComponent<PackedSprite>();
@@ -84,7 +69,7 @@ public class FightTests
 		using (Play play = Pick("BoxingItem"))
 		{
 			Answer(play, HIT);
-			Assert.Equal(new[] { "100" }, Shown(play, "ScoreText"));
+			Assert.Equal(new[] { "100" }, play.Shown("ScoreText"));
 			Assert.StartsWith("hit0", Opponent().GetCurAnim().name);
 
 			Answer(play, MISS);
@@ -95,8 +80,8 @@ public class FightTests
 			Assert.StartsWith("attack0", Opponent().GetCurAnim().name);
 			Assert.Equal("dodge", GameObject.Find("AladeenBody01").GetComponent<SuperSprite>().GetCurAnim().name);
 			play.Do("wait 0.5");
-			Assert.Equal(new[] { "100" }, Shown(play, "ScoreText"));
-			Assert.Equal(new[] { "7" }, Shown(play, "CounterText"));
+			Assert.Equal(new[] { "100" }, play.Shown("ScoreText"));
+			Assert.Equal(new[] { "7" }, play.Shown("CounterText"));
 		}
 	}
 
@@ -107,29 +92,29 @@ public class FightTests
 		{
 			Round(play, 10, MISS, 1);
 			string opponent = Opponent().name;
-			WaitFor(play, "boxing02");
+			play.WaitFor("boxing02");
 			play.Do("wait 0.2");
-			Assert.Equal(new[] { "900" }, Shown(play, "ScoreText"));
+			Assert.Equal(new[] { "900" }, play.Shown("ScoreText"));
 			Assert.Equal(opponent, Opponent().name);
 			Assert.Contains(opponent.Replace("Body", "Damage").Replace("(Clone)", "-01(Clone)"), play.Do("look"));
 
 			Round(play, 15, LATE, 2);
-			WaitFor(play, "boxing03");
+			play.WaitFor("boxing03");
 			Round(play, 20);
 			play.Do("wait 1");
 			Assert.Equal("finalAttack", GameObject.Find("AladeenBody03").GetComponent<SuperSprite>().GetCurAnim().name);
 			Assert.Equal("finalDeath", Opponent().GetCurAnim().name);
 
-			WaitFor(play, "BoxingPodium");
+			play.WaitFor("BoxingPodium");
 			string prefs = play.Do("prefs");
 			Assert.Contains("latestBoxingScore = 4300", prefs);
 			Assert.Contains("boxing-TotalDisabled = 1\n", prefs);
 			Assert.DoesNotContain("boxing-AllTargetsHit", prefs);
 			Assert.Null(GameObject.Find("PersistentData"));
 
-			WaitFor(play, "FrontEnd");
+			play.WaitFor("FrontEnd");
 			Assert.Contains("SMLeftButton", play.Do("look"));
-			Assert.Contains("4,300", Shown(play, "HighScore2"));
+			Assert.Contains("4,300", play.Shown("HighScore2"));
 		}
 	}
 
@@ -140,9 +125,9 @@ public class FightTests
 		{
 			PlayerPrefs.SetInt("boxing-TotalDisabled", 14);
 			Round(play, 10);
-			WaitFor(play, "boxing02");
+			play.WaitFor("boxing02");
 			Round(play, 15);
-			WaitFor(play, "boxing03");
+			play.WaitFor("boxing03");
 			Round(play, 20);
 			string printed = play.Do("wait 8");
 			Assert.Equal(2, Regex.Matches(printed, NO_ACHIEVEMENT).Count);
@@ -162,11 +147,11 @@ public class FightTests
 			string paused = play.Do("look");
 			Assert.Contains("ResumeButton", paused);
 			Assert.Contains("Target at", paused);
-			Assert.Equal(new[] { "10" }, Shown(play, "CounterText"));
+			Assert.Equal(new[] { "10" }, play.Shown("CounterText"));
 
 			play.Do("tap ResumeButton", "wait 2");
 			Assert.DoesNotContain("ResumeButton", play.Do("look"));
-			Assert.Equal(new[] { "9" }, Shown(play, "CounterText"));
+			Assert.Equal(new[] { "9" }, play.Shown("CounterText"));
 
 			play.Do("tap PauseButton");
 			Assert.Contains("Quit boxing", play.Do("tap QuitButton"));
@@ -200,11 +185,11 @@ public class FightTests
 		{
 			Assert.Contains("scene: Fencing", play.Do("scene"));
 			Round(play, 10);
-			WaitFor(play, "fencing02");
+			play.WaitFor("fencing02");
 			Round(play, 15, MISS, 0);
-			WaitFor(play, "fencing03");
+			play.WaitFor("fencing03");
 			Round(play, 20);
-			WaitFor(play, "FencingPodium");
+			play.WaitFor("FencingPodium");
 			string prefs = play.Do("prefs");
 			Assert.Contains("latestFencingScore = 4400", prefs);
 			Assert.Contains("fencing-TotalDisabled = 1\n", prefs);

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -24,6 +26,7 @@ public class Play : IDisposable
 	{
 		Play play = new Play();
 		play.Do("wait 1", "tap EnterButton", "wait 3");
+		UnityEngine.Random.seed = 0;
 		return play;
 	}
 
@@ -36,6 +39,25 @@ public class Play : IDisposable
 			Session.Do(line);
 		}
 		return m_Output.ToString();
+	}
+
+	// The texts that `look` shows on the objects named name.
+	public string[] Shown(string name)
+	{
+		return Regex.Matches(Do("look"), @"^\s+" + Regex.Escape(name) + @" at -?\d+ -?\d+ ""([^""]*)""", RegexOptions.Multiline)
+			.Select(m => m.Groups[1].Value).ToArray();
+	}
+
+	// Plays on until the scene is loaded; returns what was printed meanwhile.
+	public string WaitFor(string scene)
+	{
+		string printed = "";
+		for (int i = 0; i < 200 && UnityEngine.Engine.LoadedScene != scene; i++)
+		{
+			printed += Do("wait 0.5");
+		}
+		Assert.Equal(scene, UnityEngine.Engine.LoadedScene);
+		return printed;
 	}
 
 	public void Dispose()

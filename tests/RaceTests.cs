@@ -25,31 +25,13 @@ public class RaceTests
 			.OrderBy(m => int.Parse(m.Groups[1].Value)).Last().Value.Split(" at ")[1].Trim();
 	}
 
-	static string[] Shown(Play play, string name)
-	{
-		return Regex.Matches(play.Do("look"), @"^\s+" + Regex.Escape(name) + @" at -?\d+ -?\d+ ""([^""]*)""", RegexOptions.Multiline)
-			.Select(m => m.Groups[1].Value).ToArray();
-	}
-
-	// Waits until the scene is loaded; returns what was printed meanwhile.
-	static string WaitFor(Play play, string scene)
-	{
-		string printed = "";
-		for (int i = 0; i < 90 && !printed.Contains("scene: " + scene + "\n"); i++)
-		{
-			printed += play.Do("wait 1", "scene");
-		}
-		Assert.Contains("scene: " + scene + "\n", printed);
-		return printed;
-	}
-
 	[Fact]
 	public void AClickOnACompetitorFiresAndKillsItFor100()
 	{
 		using (Play play = AtRace())
 		{
 			Assert.Contains(FIRED, play.Do("click " + Front(play)));
-			Assert.Equal(new[] { "100" }, Shown(play, "ScoreText"));
+			Assert.Equal(new[] { "100" }, play.Shown("ScoreText"));
 		}
 	}
 
@@ -59,24 +41,24 @@ public class RaceTests
 		using (Play play = AtRace())
 		{
 			play.Do("click " + Front(play));
-			WaitFor(play, "dash02");
+			play.WaitFor("dash02");
 			play.Do("wait 4");
 			play.Do("click " + Front(play));
-			Assert.Equal(new[] { "200" }, Shown(play, "ScoreText"));
-			WaitFor(play, "dash03");
+			Assert.Equal(new[] { "200" }, play.Shown("ScoreText"));
+			play.WaitFor("dash03");
 			play.Do("wait 4");
-			Assert.Equal(new[] { "200" }, Shown(play, "ScoreText"));
-			Assert.Contains("reportScore 200", WaitFor(play, "DashPodium"));
+			Assert.Equal(new[] { "200" }, play.Shown("ScoreText"));
+			Assert.Contains("reportScore 200", play.WaitFor("DashPodium"));
 			play.Do("wait 1");
-			Assert.Equal(new[] { "200", "2", "4" }, Shown(play, "Score"));
+			Assert.Equal(new[] { "200", "2", "4" }, play.Shown("Score"));
 			string prefs = play.Do("prefs");
 			Assert.Contains("latestDashScore = 200", prefs);
 			Assert.Contains("dashScoreHighest = 200", prefs);
 			Assert.Contains("dash-TotalKillsReached = 2", prefs);
-			WaitFor(play, "FrontEnd");
+			play.WaitFor("FrontEnd");
 			Assert.Contains("SMLeftButton", play.Do("look"));
 			play.Do("tap BackButton", "tap DashItem", "wait 4");
-			Assert.Equal(new[] { "0" }, Shown(play, "ScoreText"));
+			Assert.Equal(new[] { "0" }, play.Shown("ScoreText"));
 		}
 	}
 
@@ -88,9 +70,9 @@ public class RaceTests
 			IABAndroidManager.TestAnswerPaid("swimming01");
 			play.Do("alert Continue", "tap MMMenuMenuButton", "tap BackButton", "tap SwimItem", "wait 4");
 			play.Do("click " + Front(play));
-			WaitFor(play, "SwimPodium");
+			play.WaitFor("SwimPodium");
 			play.Do("wait 1");
-			Assert.Equal(new[] { "100", "1", "2" }, Shown(play, "Score"));
+			Assert.Equal(new[] { "100", "1", "2" }, play.Shown("Score"));
 			string prefs = play.Do("prefs");
 			Assert.Contains("latestSwimScore = 100", prefs);
 			Assert.Contains("swimScoreHighest = 100", prefs);
@@ -105,15 +87,15 @@ public class RaceTests
 		using (Play play = AtRace())
 		{
 			play.Do("tap PauseButton");
-			string[] counter = Shown(play, "CounterText");
+			string[] counter = play.Shown("CounterText");
 			string paused = play.Do("wait 5", "look");
 			Assert.Contains("ResumeButton", paused);
 			Assert.DoesNotContain("Competitor0", paused);
-			Assert.Equal(counter, Shown(play, "CounterText"));
+			Assert.Equal(counter, play.Shown("CounterText"));
 			play.Do("tap HelpButton");
 			Assert.Contains("CloseHelpButton", play.Do("look"));
 			play.Do("tap CloseHelpButton", "tap ResumeButton", "wait 2");
-			Assert.NotEqual(counter, Shown(play, "CounterText"));
+			Assert.NotEqual(counter, play.Shown("CounterText"));
 			Assert.Contains("Quit dash", play.Do("tap PauseButton", "tap QuitButton"));
 			Assert.Contains("scene: FrontEnd", play.Do("scene"));
 		}
@@ -157,7 +139,7 @@ public class RaceTests
 			Assert.DoesNotContain(FIRED, play.Do($"click {x - 100} {y}"));
 			Assert.DoesNotContain(FIRED, play.Do($"click {x + 20} {y}"));
 			Assert.Contains(FIRED, play.Do("click 950 420"));
-			Assert.Equal(new[] { "0" }, Shown(play, "ScoreText"));
+			Assert.Equal(new[] { "0" }, play.Shown("ScoreText"));
 			GameObject trail = Engine.SceneObjects.Single(go => go.name == "BulletTrail(Clone)" && go.transform.position.z != 0);
 			Assert.Equal(GameController.LANE_1_Z - 3, trail.transform.position.z, 4);
 		}
@@ -241,7 +223,7 @@ public class RaceTests
 			Assert.Equal(500, target.transform.position.y, 2);
 			target.show();
 			target.hit();
-			Assert.Equal(new[] { "100" }, Shown(play, "BurstText"));
+			Assert.Equal(new[] { "100" }, play.Shown("BurstText"));
 			Assert.False(target.renderer.enabled);
 			Assert.Equal(200, target.scoreVal);
 		}

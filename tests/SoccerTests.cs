@@ -8,14 +8,12 @@ public class SoccerTests
 {
 	static readonly Vector3 GoalLow = new Vector3(380, -210, 0);
 
-	// On the field once the first round card is gone (the first-play help already seen unless firstPlay),
-	// with the clock-seeded Random (MCP) fixed, so the kicker's places repeat.
+	// On the field once the first round card is gone (the first-play help already seen unless firstPlay).
 	static Play AtSoccer(bool firstPlay = false, int goalieHits = 0)
 	{
 		Play play = Play.AtFrontEnd();
 		PlayerPrefs.SetInt("hasPlayedSoccer", firstPlay ? 0 : 1);
 		PlayerPrefs.SetInt("numGoalieHits", goalieHits);
-		UnityEngine.Random.seed = 0;
 		play.Do("tap SoccerItem", firstPlay ? "frames 2" : "wait 1.2");
 		return play;
 	}
@@ -66,18 +64,6 @@ public class SoccerTests
 		{
 			play.Do("frames 1");
 		}
-	}
-
-	// Plays on until the scene is loaded; returns what was printed meanwhile.
-	static string Until(Play play, string scene)
-	{
-		string printed = "";
-		for (int i = 0; i < 100 && UnityEngine.Engine.LoadedScene != scene; i++)
-		{
-			printed += play.Do("wait 0.1");
-		}
-		Assert.Equal(scene, UnityEngine.Engine.LoadedScene);
-		return printed;
 	}
 
 	[Fact]
@@ -135,7 +121,7 @@ public class SoccerTests
 			play.Do("wait 48.5");
 			Assert.Equal(5, Game.m_Goalies[0].GetComponent<PackedSprite>().CurAnimIndex);
 			Assert.False(Game.m_Goalies[0].GetComponent<BoxCollider>().enabled);
-			string printed = Until(play, "SoccerPodium");
+			string printed = play.WaitFor("SoccerPodium");
 			int score = PlayerPrefs.GetInt("latestSoccerScore");
 			Assert.True(score >= 150);
 			Assert.Contains("[GameCenter] not available on Android: reportScore " + score, printed);
@@ -144,7 +130,7 @@ public class SoccerTests
 			Assert.Equal(((int)(score * 0.02f)).ToString(), Hud("ThirdScore"));
 			play.Do("wait 2.2");
 			Assert.True(GameObject.Find("VO").GetComponent<AudioSource>().isPlaying);
-			Until(play, "FrontEnd");
+			play.WaitFor("FrontEnd");
 			string prefs = play.Do("wait 1", "prefs");
 			Assert.Contains("soccerScoreHighest = " + score, prefs);
 			Assert.Contains("numGoalieHits = 1", prefs);

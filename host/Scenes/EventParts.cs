@@ -24,19 +24,9 @@ public static class EventParts
 	{
 		GameObject go = Build.Obj("PersistentData");
 		PersistentData data = go.AddComponent<PersistentData>();
-		data.HitVO = Sources("HitVO", go, hit);
-		data.RandomVO = Sources("RandomVO", go, random);
-		data.StartVO = Sources("StartVO", go, start);
+		data.HitVO = Build.Sources("HitVO", go, hit);
+		data.RandomVO = Build.Sources("RandomVO", go, random);
+		data.StartVO = Build.Sources("StartVO", go, start);
 		return go;
-	}
-
-	static AudioSource[] Sources(string prefix, GameObject parent, int count)
-	{
-		AudioSource[] sources = new AudioSource[count];
-		for (int i = 0; i < count; i++)
-		{
-			sources[i] = Build.Source(prefix + (i + 1), parent);
-		}
-		return sources;
 	}
 }

@@ -4,7 +4,6 @@ using UnityEngine;
 public static class Fight
 {
 	const int OPPONENTS = 3;
-	static readonly string[] LANGUAGES = { "BR", "EN", "DE", "ES", "FR", "IT", "LA", "PT", "RU" };
 	static readonly string[] PLAYER = { "idle", "attack01", "attack02", "attack03", "dodge", "finalAttack" };
 	static readonly string[] OPPONENT = { "idle", "hit01", "hit02", "dodge01", "attack01", "attack02", "attack03", "attack04", "finalDeath" };
 
@@ -16,10 +15,7 @@ public static class Fight
 		int round = char.IsDigit(scene[scene.Length - 1]) ? scene[scene.Length - 1] - '1' : 0;
 
 		Build.MainCamera();
-		foreach (string language in LANGUAGES)
-		{
-			Build.Obj(language);
-		}
+		Build.LanguageRoots();
 		Fighting fight = Build.Obj("Fighting").AddComponent<Fighting>();
 		fight.eventName = eventName;
 		fight.round = round;
@@ -68,11 +64,11 @@ public static class Fight
 		}
 
 		GameObject audio = Build.Obj("Audio");
-		fight.m_RandomVO = Sources("RandomVO", audio, 2);
-		fight.m_LevelStartVO = Sources("LevelStartVO", audio, 2);
-		fight.m_PainSFX = Sources("PainSFX", audio, 3);
-		fight.m_HitSFX = Sources("HitSFX", audio, 3);
-		fight.m_CrowdSFX = Sources("CrowdSFX", audio, 2);
+		fight.m_RandomVO = Build.Sources("RandomVO", audio, 2);
+		fight.m_LevelStartVO = Build.Sources("LevelStartVO", audio, 2);
+		fight.m_PainSFX = Build.Sources("PainSFX", audio, 3);
+		fight.m_HitSFX = Build.Sources("HitSFX", audio, 3);
+		fight.m_CrowdSFX = Build.Sources("CrowdSFX", audio, 2);
 		fight.m_CrowdLoop = Build.Source("CrowdLoop", audio);
 		fight.m_AladeenMissSFX = Build.Source("AladeenMissSFX", audio);
 		fight.m_StartRoundSFX = Build.Source("StartRoundSFX", audio);
@@ -138,15 +134,5 @@ public static class Fight
 		SuperSprite sprite = go.AddComponent<SuperSprite>();
 		sprite.animations = System.Array.ConvertAll(PLAYER, anim => new UVAnimation(anim, 4, 12, anim == "idle" ? -1 : 0));
 		return sprite;
-	}
-
-	static AudioSource[] Sources(string prefix, GameObject parent, int count)
-	{
-		AudioSource[] sources = new AudioSource[count];
-		for (int i = 0; i < count; i++)
-		{
-			sources[i] = Build.Source(prefix + (i + 1), parent);
-		}
-		return sources;
 	}
 }

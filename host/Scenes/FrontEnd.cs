@@ -3,7 +3,6 @@ using UnityEngine;
 // The front end: "UIManager" with its six menus, then "_MCP" (kept across scenes), and the assets MCP loads.
 public static class FrontEnd
 {
-	static readonly string[] Langs = { "BR", "EN", "DE", "ES", "FR", "IT", "LA", "PT", "RU" };
 
 	[Assets]
 	static void Assets()
@@ -96,10 +95,7 @@ public static class FrontEnd
 		{
 			Build.Button(buttons[i], menu, fem, -400 + i * 160, -250);
 		}
-		foreach (string lang in Langs)
-		{
-			Build.Obj(lang, menu);
-		}
+		Build.LanguageRoots(menu);
 		return menu;
 	}
 

@@ -10,7 +10,6 @@ public static class PhotoBoothScene
 		"Photobooth-Buy01", "Photobooth-Buy02", "Photobooth-Buy03", "Photobooth-Buy04", "Photobooth-Buy05" };
 
 	static readonly string[] s_ShareMethods = { "FacebookButton", "TwitterButton", "EmailButton", "SaveImageButtonVoid", "CombineButton" };
-	static readonly string[] s_Languages = { "BR", "EN", "DE", "ES", "FR", "IT", "LA", "PT", "RU" };
 
 	[Assets]
 	static void AtlasTextures()
@@ -55,9 +54,9 @@ public static class PhotoBoothScene
 
 		booth.m_BackButton = Build.Button("BackButton", root, booth, -400, 260);
 		booth.m_ButtonsToNotScale = new GameObject[] { booth.m_BackButton.gameObject, booth.m_ShareButtons };
-		foreach (string language in s_Languages)
+		foreach (GameObject language in Build.LanguageRoots(root))
 		{
-			Build.Text("Title" + language, Build.Obj(language, root), 0, 280).Text = "Photo Booth";
+			Build.Text("Title" + language.name, language, 0, 280).Text = "Photo Booth";
 		}
 
 		booth.m_PhotoBoothSoundSource = Build.Source("PhotoBoothVO", root);

@@ -7,6 +7,7 @@ public static class Podiums
 	static void PodiumScene(string scene)
 	{
 		Build.MainCamera();
+		Build.LanguageRoots();
 		GameObject root = Build.Obj("Podium");
 		Podium podium = root.AddComponent<Podium>();
 		podium.m_ThisEventPodium = scene.StartsWith("Dash") ? MCP.eEvents.RUNNING : scene.StartsWith("Swim") ? MCP.eEvents.SWIMMING
@@ -20,11 +21,7 @@ public static class Podiums
 		}
 		podium.scores = new[] { board.AddComponent<PodiumScore>() };
 
-		podium.m_VO = new AudioSource[4];
-		for (int i = 0; i < podium.m_VO.Length; i++)
-		{
-			podium.m_VO[i] = Build.Source("VO" + (i + 1), root);
-		}
+		podium.m_VO = Build.Sources("VO", root, 4);
 		podium.m_Music = Build.Source("Music", root);
 		podium.m_SFX = new[] { Build.Source("Cheer", root) };
 

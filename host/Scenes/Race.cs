@@ -44,6 +44,7 @@ public static class Race
 		int heat = scene[5] - '1';
 
 		Build.MainCamera();
+		Build.LanguageRoots();
 		GameObject before = Display("BeforeRoundDisplay", "HEAT 0" + (heat + 1));
 		GameObject after = Display("AfterRoundDisplay", "HEAT 0" + (heat + 1) + " OVER");
 		GameObject root = Build.Obj("GameController");

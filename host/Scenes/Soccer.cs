@@ -6,7 +6,6 @@ public static class SoccerScene
 	public static readonly Vector3 BallOffset = new Vector3(80, -55, 0);
 	public static readonly Vector3 FootOffset = new Vector3(30, -40, 0);
 
-	static readonly string[] s_Languages = { "BR", "EN", "DE", "ES", "FR", "IT", "LA", "PT", "RU" };
 	static readonly string[] s_Goalie = { "runForward", "bentBackward", "runOnFire", "diving", "getUp", "blownAway" };
 	static readonly string[] s_Ball = { "rest1", "kicked1", "rest2", "kicked2", "rest3", "kicked3", "superRest", "superKicked", "rebound2", "rebound3" };
 	static readonly string[] s_Canon = { "idle", "fire", "superIntro", "superFire" };
@@ -30,10 +29,7 @@ public static class SoccerScene
 	{
 		Build.MainCamera();
 		Build.Sprite<PackedSprite>("Field", null, 0, 0, 100);
-		foreach (string language in s_Languages)
-		{
-			Build.Obj(language);
-		}
+		Build.LanguageRoots();
 		Soccer soccer = Build.Obj("Soccer").AddComponent<Soccer>();
 
 		soccer.m_Aladeen = Build.Sprite<PackedSprite>("Aladeen", null, -309.7f, 37.7f, 0).gameObject;
