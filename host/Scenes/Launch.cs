@@ -14,6 +14,7 @@ public static class Launch
 	static void SplashScene()
 	{
 		Build.MainCamera();
+		Build.LanguageRoots();
 		Splash splash = Build.Obj("Splash").AddComponent<Splash>();
 		splash.m_EnterButton = Build.Control<UIButton>("EnterButton", splash.gameObject, splash, "StartFrontEnd", 0, -200);
 	}

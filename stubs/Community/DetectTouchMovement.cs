@@ -5,16 +5,12 @@ using UnityEngine;
 public static class DetectTouchMovement
 {
 	public static float pinchDistanceDelta;
-	public static float pinchDistance;
 	public static float turnAngleDelta;
-	public static float turnAngle;
 
 	public static void Calculate()
 	{
 		pinchDistanceDelta = 0f;
-		pinchDistance = 0f;
 		turnAngleDelta = 0f;
-		turnAngle = 0f;
 		Touch[] touches = Input.touches;
 		if (touches == null || touches.Length != 2)
 		{
@@ -28,10 +24,8 @@ public static class DetectTouchMovement
 		float ay0 = a.y - da.y;
 		float bx0 = b.x - db.x;
 		float by0 = b.y - db.y;
-		pinchDistance = Distance(a.x, a.y, b.x, b.y);
-		pinchDistanceDelta = pinchDistance - Distance(ax0, ay0, bx0, by0);
-		turnAngle = Angle(a.x, a.y, b.x, b.y);
-		float turn = turnAngle - Angle(ax0, ay0, bx0, by0);
+		pinchDistanceDelta = Distance(a.x, a.y, b.x, b.y) - Distance(ax0, ay0, bx0, by0);
+		float turn = Angle(a.x, a.y, b.x, b.y) - Angle(ax0, ay0, bx0, by0);
 		while (turn > 180f)
 		{
 			turn -= 360f;

@@ -63,18 +63,7 @@ namespace UnityEngine
 			Array.Copy(colors, m_Pixels, m_Pixels.Length);
 		}
 
-		public Color GetPixel(int x, int y)
-		{
-			if (m_Width == 0 || m_Height == 0)
-			{
-				return new Color(0f, 0f, 0f, 0f);
-			}
-			x = Math.Clamp(x, 0, m_Width - 1);
-			y = Math.Clamp(y, 0, m_Height - 1);
-			return m_Pixels[y * m_Width + x];
-		}
-
-		public void SetPixel(int x, int y, Color color)
+		void SetPixel(int x, int y, Color color)
 		{
 			if (x >= 0 && y >= 0 && x < m_Width && y < m_Height)
 			{
@@ -96,14 +85,6 @@ namespace UnityEngine
 					SetPixel(destX + x, destY + y, new Color(0f, 0f, 0f, 1f));
 				}
 			}
-		}
-
-		public bool Resize(int width, int height)
-		{
-			m_Width = width;
-			m_Height = height;
-			m_Pixels = new Color[width * height];
-			return true;
 		}
 	}
 }
