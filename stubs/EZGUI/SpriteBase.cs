@@ -91,16 +91,7 @@ public class SpriteBase : SpriteRoot
 
 	protected virtual void Update()
 	{
-		SpriteClock clock = Clock;
-		if (!clock.Advance(Time.deltaTime))
-		{
-			return;
-		}
-		if (clock.Current.onAnimEnd == UVAnimation.ANIM_END_ACTION.Hide)
-		{
-			Hide(true);
-		}
-		AnimCompleteDelegate del = clock.Completed as AnimCompleteDelegate;
+		AnimCompleteDelegate del = Clock.Update(Hide) as AnimCompleteDelegate;
 		if (del != null)
 		{
 			del(this);

@@ -95,8 +95,23 @@ internal class SpriteClock
 		}
 	}
 
+	// The sprite's frame: at the end of an animation, hides the sprite if the animation says so and
+	// returns the complete delegate to call (null when there is none or nothing ended).
+	internal Delegate Update(Action<bool> hide)
+	{
+		if (!Advance(UnityEngine.Time.deltaTime))
+		{
+			return null;
+		}
+		if (Current.onAnimEnd == UVAnimation.ANIM_END_ACTION.Hide)
+		{
+			hide(true);
+		}
+		return Completed;
+	}
+
 	// True when the animation ran out during this step.
-	internal bool Advance(float deltaTime)
+	bool Advance(float deltaTime)
 	{
 		if (!Playing || Paused || Current == null)
 		{

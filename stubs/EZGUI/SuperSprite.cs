@@ -70,16 +70,7 @@ public class SuperSprite : MonoBehaviour
 
 	protected virtual void Update()
 	{
-		SpriteClock clock = Clock;
-		if (!clock.Advance(Time.deltaTime))
-		{
-			return;
-		}
-		if (clock.Current.onAnimEnd == UVAnimation.ANIM_END_ACTION.Hide)
-		{
-			Hide(true);
-		}
-		AnimCompleteDelegate del = clock.Completed as AnimCompleteDelegate;
+		AnimCompleteDelegate del = Clock.Update(Hide) as AnimCompleteDelegate;
 		if (del != null)
 		{
 			del(this);
