@@ -3,7 +3,6 @@ using UnityEngine;
 // The front end: "UIManager" with its six menus, then "_MCP" (kept across scenes), and the assets MCP loads.
 public static class FrontEnd
 {
-
 	[Assets]
 	static void Assets()
 	{
