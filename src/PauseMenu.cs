@@ -56,6 +56,11 @@ public class PauseMenu : MonoBehaviour
 		{
 			mcp.GetComponent<MCP>().LogFlurryEvent("Quit " + m_EventName);
 		}
+		GameObject persistentData = GameObject.Find("PersistentData");
+		if (persistentData != null)
+		{
+			Destroy(persistentData);
+		}
 		Application.LoadLevel("FrontEnd");
 	}
 }

@@ -98,6 +98,7 @@ public class RaceTests
 			Assert.NotEqual(counter, play.Shown("CounterText"));
 			Assert.Contains("Quit dash", play.Do("tap PauseButton", "tap QuitButton"));
 			Assert.Contains("scene: FrontEnd", play.Do("scene"));
+			Assert.True(GameObject.Find("PersistentData") == null);
 		}
 	}
 
