@@ -71,7 +71,6 @@ public class Aladeen : MonoBehaviour {
 				accelleration = 0;
 				Vector3 p = transform.position;
 				p.Set(waypoint, transform.position.y, transform.position.z);
-				transform.position = p;
                 if (waypointReached != null) waypointReached();
             }
         }

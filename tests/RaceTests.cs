@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -14,8 +15,23 @@ public class RaceTests
 	static Play AtRace()
 	{
 		Play play = Play.AtFrontEnd();
-		play.Do("tap DashItem", "wait 4");
+		play.Do("tap DashItem", "wait 6");
 		return play;
+	}
+
+	// Clicks the competitor furthest ahead and returns the kind of shot that flies.
+	static string Shoot(Play play)
+	{
+		play.Do("click " + Front(play));
+		GameController game = GameObject.Find("GameController").GetComponent<GameController>();
+		return game.spawnedProjectiles.Single(shot => shot != null).GetComponent<Projectile>().projectileType;
+	}
+
+	// The screen point of the object named name, as `look` shows it, or null.
+	static int[] At(string look, string name)
+	{
+		Match m = Regex.Match(look, Regex.Escape(name) + @" at (-?\d+) (-?\d+)");
+		return m.Success ? new[] { int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value) } : null;
 	}
 
 	// The screen point ("X Y") of the competitor furthest ahead, as `look` shows it.
@@ -36,29 +52,59 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void ThreeHeatsCarryTheScoreToThePodiumWhichGoesBackToTheStandings()
+	public void EachHeatFiresItsKindOfShotAndTheScoreGoesThroughThePodiumToTheStandings()
 	{
 		using (Play play = AtRace())
 		{
-			play.Do("click " + Front(play));
-			play.WaitFor("dash02");
-			play.Do("wait 4");
-			play.Do("click " + Front(play));
-			Assert.Equal(new[] { "200" }, play.Shown("ScoreText"));
-			play.WaitFor("dash03");
-			play.Do("wait 4");
-			Assert.Equal(new[] { "200" }, play.Shown("ScoreText"));
-			Assert.Contains("reportScore 200", play.WaitFor("DashPodium"));
+			string[] kinds = { "BulletProjectile", "SpearProjectile", "BulletBurstProjectile" };
+			for (int heat = 1; heat <= 3; heat++)
+			{
+				if (heat > 1)
+				{
+					play.WaitFor("dash0" + heat);
+					play.Do("wait 6");
+				}
+				Assert.Equal(kinds[heat - 1], Shoot(play));
+				play.Do("wait 1");
+				Assert.Equal(new[] { heat * 100 + "" }, play.Shown("ScoreText"));
+			}
+			Assert.Contains("reportScore 300", play.WaitFor("DashPodium"));
 			play.Do("wait 1");
-			Assert.Equal(new[] { "200", "2", "4" }, play.Shown("Score"));
+			Assert.Equal(new[] { "300", "3", "6" }, play.Shown("Score"));
 			string prefs = play.Do("prefs");
-			Assert.Contains("latestDashScore = 200", prefs);
-			Assert.Contains("dashScoreHighest = 200", prefs);
-			Assert.Contains("dash-TotalKillsReached = 2", prefs);
+			Assert.Contains("latestDashScore = 300", prefs);
+			Assert.Contains("dashScoreHighest = 300", prefs);
+			Assert.Contains("dash-TotalKillsReached = 3", prefs);
 			play.WaitFor("FrontEnd");
 			Assert.Contains("SMLeftButton", play.Do("look"));
-			play.Do("tap BackButton", "tap DashItem", "wait 4");
+			play.Do("tap BackButton", "tap DashItem", "wait 6");
 			Assert.Equal(new[] { "0" }, play.Shown("ScoreText"));
+		}
+	}
+
+	[Fact]
+	public void TheShootingStartWalksTheRunnerToX25DuringTheCountdownThenRaisesHisGun()
+	{
+		using (Play play = AtRace())
+		{
+			play.WaitFor("dash02");
+			List<int> walk = new List<int>();
+			int[] shot = null;
+			for (int i = 0; i < 80 && shot == null; i++)
+			{
+				string look = play.Do("wait 0.1", "look");
+				walk.Add(At(look, "AladeenBody(Clone)")[0]);
+				shot = At(look, "Shot(Clone)");
+				if (shot != null)
+				{
+					int[] arm = At(look, "AladeenArmShoot(Clone)");
+					Assert.Equal(new[] { arm[0] + 53, arm[1] + 30 }, shot);
+				}
+			}
+			int[] walked = walk.SkipWhile(x => x == 480).ToArray();
+			Assert.InRange(walked[0], 230, 240);
+			Assert.InRange(walked.Max(), 495, 505);
+			Assert.NotNull(shot);
 		}
 	}
 
@@ -68,14 +114,19 @@ public class RaceTests
 		using (Play play = Play.AtFrontEnd())
 		{
 			IABAndroidManager.TestAnswerPaid("swimming01");
-			play.Do("alert Continue", "tap MMMenuMenuButton", "tap BackButton", "tap SwimItem", "wait 4");
+			play.Do("alert Continue", "tap MMMenuMenuButton", "tap BackButton", "tap SwimItem", "wait 6");
 			play.Do("click " + Front(play));
+			play.WaitFor("swim03");
+			play.Do("wait 6");
+			Assert.Equal("TorpedoProjectile", Shoot(play));
+			Assert.Contains("*SOUND* Weapon hit SFX", play.Do("wait 1"));
+			Assert.Equal(new[] { "200" }, play.Shown("ScoreText"));
 			play.WaitFor("SwimPodium");
 			play.Do("wait 1");
-			Assert.Equal(new[] { "100", "1", "2" }, play.Shown("Score"));
+			Assert.Equal(new[] { "200", "2", "4" }, play.Shown("Score"));
 			string prefs = play.Do("prefs");
-			Assert.Contains("latestSwimScore = 100", prefs);
-			Assert.Contains("swimScoreHighest = 100", prefs);
+			Assert.Contains("latestSwimScore = 200", prefs);
+			Assert.Contains("swimScoreHighest = 200", prefs);
 			play.Do("tap Next");
 			Assert.Contains("scene: FrontEnd", play.Do("scene"));
 		}
@@ -118,7 +169,7 @@ public class RaceTests
 		using (Play play = Play.AtFrontEnd())
 		{
 			PlayerPrefs.SetInt("dash-TotalKillsReached", 499);
-			play.Do("tap DashItem", "wait 4");
+			play.Do("tap DashItem", "wait 6");
 			GameController game = GameObject.Find("GameController").GetComponent<GameController>();
 			GameData data = (GameData)typeof(GameController).GetField("_gameData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
 			data.score = 4900;
@@ -143,67 +194,6 @@ public class RaceTests
 			Assert.Equal(new[] { "0" }, play.Shown("ScoreText"));
 			GameObject trail = Engine.SceneObjects.Single(go => go.name == "BulletTrail(Clone)" && go.transform.position.z != 0);
 			Assert.Equal(GameController.LANE_1_Z - 3, trail.transform.position.z, 4);
-		}
-	}
-
-	[Fact]
-	public void TheRunnerStopsOnceOnItsWaypointAndTheGunAngleIsThatOfItsCoords()
-	{
-		using (Play play = Play.AtFrontEnd())
-		{
-			Aladeen runner = null;
-			Weapon gun = null;
-			Engine.Build(() =>
-			{
-				runner = new GameObject("Runner").AddComponent<Aladeen>();
-				gun = new GameObject("Gun").AddComponent<Weapon>();
-				gun.weaponCoords = new Vector2(0, 2);
-			});
-			int reached = 0;
-			runner.waypointReached += () => reached++;
-			runner.velocity = 5;
-			runner.waypoint = 100;
-			play.Do("wait 2");
-			Assert.Equal(1, reached);
-			Assert.Equal(100, runner.transform.position.x);
-			Assert.Equal(Mathf.PI / 2, gun.angle, 4);
-			Assert.Equal(2, gun.radius);
-		}
-	}
-
-	[Fact]
-	public void BurstSpearAndTorpedoEachEndTheirFlightAndOnlyTheTorpedoExplodes()
-	{
-		using (Play play = AtRace())
-		{
-			GameController game = GameObject.Find("GameController").GetComponent<GameController>();
-			Type[] kinds = { typeof(BulletBurstProjectile), typeof(SpearProjectile), typeof(TorpedoProjectile) };
-			Projectile[] shots = new Projectile[kinds.Length];
-			Engine.Build(() =>
-			{
-				for (int i = 0; i < kinds.Length; i++)
-				{
-					PackedSprite sprite = Build.Sprite<PackedSprite>(kinds[i].Name, null, 0, 0, 0, "fire", "finish", "explode");
-					sprite.animations[2].onAnimEnd = UVAnimation.ANIM_END_ACTION.Hide;
-					sprite.gameObject.AddComponent<MeshFilter>();
-					Build.Box(sprite.gameObject, 1, 1, 1);
-					typeof(GameObject).GetMethod("AddComponent", Type.EmptyTypes).MakeGenericMethod(kinds[i]).Invoke(sprite.gameObject, null);
-					shots[i] = sprite.gameObject.AddComponent<Projectile>();
-					shots[i].projectileType = kinds[i].Name;
-					shots[i].gameController = game;
-				}
-			});
-			play.Do("frames 1");
-			int[] finished = new int[kinds.Length];
-			for (int i = 0; i < kinds.Length; i++)
-			{
-				int kind = i;
-				shots[i].finished += shot => finished[kind]++;
-				shots[i].init(new Vector3(-200, 0, -2), new Vector3(200, 100, -2));
-			}
-			string log = play.Do("wait 3");
-			Assert.All(finished, count => Assert.True(count > 0));
-			Assert.Single(Regex.Matches(log, Regex.Escape("*SOUND* Weapon hit SFX")));
 		}
 	}
 

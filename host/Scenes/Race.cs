@@ -7,6 +7,8 @@ public static class Race
 {
 	const int VARIATIONS = 3;
 	const float RUNNER_X = -250;
+	// The IProjectile that each heat fires, dash01-03 then swim01-03.
+	static readonly string[,] SHOTS = { { "BulletProjectile", "SpearProjectile", "BulletBurstProjectile" }, { "BulletProjectile", "SpearProjectile", "TorpedoProjectile" } };
 
 	[Assets]
 	static void Assets()
@@ -32,7 +34,7 @@ public static class Race
 					Build.Asset(dir + "Competitor0" + i, Sprite("Competitor0" + i, 0, "start:6", "move", "die01", "die02"));
 				}
 				Build.Asset(dir + "Hit", Sprite("Hit", 0, "hit"));
-				Build.Asset(dir + "Projectile", Projectile());
+				Build.Asset(dir + "Projectile", Projectile(SHOTS[eventName == "dash" ? 0 : 1, level - 1]));
 			}
 		}
 	}
@@ -51,8 +53,6 @@ public static class Race
 		Build.Add<Background>(root, "Background");
 		Aladeen aladeen = Build.Add<Aladeen>(root, "Aladeen");
 		aladeen.gameObject.AddComponent<WaypointMovement>();
-		// With no velocity of its own, Aladeen.Update keeps the runner on his waypoint: his place in the race.
-		aladeen.waypoint = RUNNER_X;
 		GameObject hud = Build.Add<HUD>(root, "HUD", 0, 0, -40).gameObject;
 		Build.Text("ScoreText", hud, -300, 288);
 		Build.Text("HeatText", hud, 0, 288);
@@ -94,7 +94,7 @@ public static class Race
 		game.totalLanes = 5;
 		game.laneY = new float[] { 150, 90, 30, -30, -90, -150 };
 		game.competitorsNum = new[] { 4, 5, 7 };
-		game.heatTimes = new float[] { 10, 12, 15 };
+		game.heatTimes = new float[] { 20, 25, 30 };
 		game.aladeenLane = new[] { 2, 2, 2 };
 		game.aladeenYOffset = new[] { 0, 0, 0 };
 		game.aladeenStartPos = new[] { RUNNER_X, RUNNER_X, RUNNER_X };
@@ -107,7 +107,7 @@ public static class Race
 		game.finalDeathAnim = new[] { 2, 1, 2 };
 		game.maxRespawnTime = new float[] { 2, 1.5f, 1 };
 		game.backgroundVelocity = new float[] { 10, 12, 14 };
-		game.shootStart = new[] { false, false, false };
+		game.shootStart = new[] { false, true, false };
 		game.competitorMinWaypoint = -100;
 		game.competitorMaxWaypoint = 420;
 
@@ -124,6 +124,7 @@ public static class Race
 			}
 		}
 		game.weaponShotClip = Build.Clip("WeaponShot");
+		game.countdownSFX.clip = new AudioClip("Countdown", 3);
 	}
 
 	// Active at load and added before the GameController: its Start hides it, the controller shows it.
@@ -149,22 +150,42 @@ public static class Race
 		return go;
 	}
 
-	// The shot: a 1x1 trigger box that BulletProjectile scales to 50x50 at the click, with its trail and hit mark.
-	static GameObject Projectile()
+	// A trigger box with a kinematic body: the bullet is scaled to 50x50 at the click and leaves its trail
+	// and hit mark, the burst is a beam from the gun, the spear and torpedo are sprites that fly.
+	static GameObject Projectile(string kind)
 	{
-		GameObject go = Art("Projectile");
-		go.renderer.enabled = false;
-		Build.Box(go, 1, 1, 1).isTrigger = true;
+		GameObject go = kind.StartsWith("Bullet") ? Art("Projectile") : Sprite("Projectile", 0, "fire", "finish", "explode");
+		BoxCollider box = Build.Box(go, 1, 1, 1);
+		box.isTrigger = true;
 		go.AddComponent<Rigidbody>().isKinematic = true;
-		go.AddComponent<Projectile>();
-		BulletProjectile bullet = go.AddComponent<BulletProjectile>();
-		bullet.bulletTrail = Art("BulletTrail");
-		bullet.bulletTrail.renderer.enabled = false;
-		bullet.bulletTrail.AddComponent<MeshFilter>();
-		bullet.bulletTrail.AddComponent<BulletTrail>();
-		Engine.MakeAsset(bullet.bulletTrail);
-		bullet.bulletHit = Art("BulletHit");
-		Engine.MakeAsset(bullet.bulletHit);
+		go.AddComponent<Projectile>().projectileType = kind;
+		if (kind == "BulletProjectile")
+		{
+			go.renderer.enabled = false;
+			BulletProjectile bullet = go.AddComponent<BulletProjectile>();
+			bullet.bulletTrail = Art("BulletTrail");
+			bullet.bulletTrail.renderer.enabled = false;
+			bullet.bulletTrail.AddComponent<MeshFilter>();
+			bullet.bulletTrail.AddComponent<BulletTrail>();
+			Engine.MakeAsset(bullet.bulletTrail);
+			bullet.bulletHit = Art("BulletHit");
+			Engine.MakeAsset(bullet.bulletHit);
+		}
+		else if (kind == "BulletBurstProjectile")
+		{
+			go.AddComponent<MeshFilter>();
+			go.AddComponent<BulletBurstProjectile>();
+		}
+		else if (kind == "SpearProjectile")
+		{
+			box.size = new Vector3(40, 20, 20);
+			go.AddComponent<SpearProjectile>();
+		}
+		else
+		{
+			go.GetComponent<PackedSprite>().animations[2].onAnimEnd = UVAnimation.ANIM_END_ACTION.Hide;
+			go.AddComponent<TorpedoProjectile>();
+		}
 		return go;
 	}
 

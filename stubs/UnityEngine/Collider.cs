@@ -29,14 +29,17 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 size = new Vector3(1f, 1f, 1f);
 
-		// The box's centre follows the transform; its size is scaled; rotation is ignored.
+		// The box's corners follow the transform, scale and rotation included; overlaps and rays use the world box around them.
 		internal override void GetBox(out Vector3 min, out Vector3 max)
 		{
-			Vector3 c = transform.TransformPoint(center);
-			Vector3 s = Vector3.Scale(size, transform.lossyScale);
-			Vector3 half = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)) / 2f;
-			min = c - half;
-			max = c + half;
+			min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
+			max = -min;
+			for (int corner = 0; corner < 8; corner++)
+			{
+				Vector3 p = transform.TransformPoint(center + Vector3.Scale(size, new Vector3((corner & 1) - 0.5f, (corner >> 1 & 1) - 0.5f, (corner >> 2) - 0.5f)));
+				min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
+				max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
+			}
 		}
 	}
 

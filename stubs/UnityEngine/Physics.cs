@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's physics (no engine here): axis-aligned boxes in world space, ray casts, and trigger and collision enter events.
+// Stand-in for the Unity engine's physics (no engine here): boxes tested by their world bounds, ray casts, and trigger and collision enter events.
 using System;
 using System.Collections.Generic;
 
