@@ -54,10 +54,7 @@ public static class PhotoBoothScene
 
 		booth.m_BackButton = Build.Button("BackButton", root, booth, -400, 260);
 		booth.m_ButtonsToNotScale = new GameObject[] { booth.m_BackButton.gameObject, booth.m_ShareButtons };
-		foreach (GameObject language in Build.LanguageRoots(root))
-		{
-			Build.Text("Title" + language.name, language, 0, 280).Text = "Photo Booth";
-		}
+		Build.LanguageRoots(root);
 
 		booth.m_PhotoBoothSoundSource = Build.Source("PhotoBoothVO", root);
 		booth.m_PhotoBoothClips = Build.Clips("PhotoBoothVO", 3);
