@@ -1,10 +1,9 @@
-// Stand-in for EZ GUI's SpriteRoot (no art here): a sprite's size, bleed compensation and hiding, which turns its renderer off.
+// Stand-in for EZ GUI's SpriteRoot (no art here): a sprite's width, bleed compensation and hiding, which turns its renderer off.
 using UnityEngine;
 
 public class SpriteRoot : MonoBehaviour
 {
 	public float width;
-	public float height;
 
 	bool m_Hidden;
 

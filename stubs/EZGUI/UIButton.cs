@@ -3,10 +3,7 @@ public class UIButton : AutoSpriteControlBase
 {
 	public enum CONTROL_STATE
 	{
-		NORMAL,
-		OVER,
-		ACTIVE,
-		DISABLED
+		NORMAL
 	}
 
 	public void SetControlState(CONTROL_STATE s)

@@ -35,11 +35,6 @@ namespace UnityEngine
 			get { return s_MousePosition; }
 		}
 
-		public static bool GetMouseButton(int button)
-		{
-			return button == 0 && s_Held;
-		}
-
 		public static bool GetMouseButtonDown(int button)
 		{
 			return button == 0 && s_Down;

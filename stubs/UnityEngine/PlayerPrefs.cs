@@ -33,16 +33,6 @@ namespace UnityEngine
 			return s_Entries.TryGetValue(key, out var e) && e.Type == "float" ? float.Parse(e.Value, CultureInfo.InvariantCulture) : defaultValue;
 		}
 
-		public static string GetString(string key)
-		{
-			return GetString(key, "");
-		}
-
-		public static string GetString(string key, string defaultValue)
-		{
-			return s_Entries.TryGetValue(key, out var e) && e.Type == "string" ? e.Value : defaultValue;
-		}
-
 		public static void SetInt(string key, int value)
 		{
 			Set(key, "int", value.ToString(CultureInfo.InvariantCulture));
@@ -51,16 +41,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value)
 		{
 			Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture));
-		}
-
-		public static void SetString(string key, string value)
-		{
-			Set(key, "string", value ?? "");
-		}
-
-		public static bool HasKey(string key)
-		{
-			return s_Entries.ContainsKey(key);
 		}
 
 		public static void DeleteKey(string key)
@@ -103,7 +83,7 @@ namespace UnityEngine
 			foreach (string line in File.ReadAllLines(file))
 			{
 				string[] parts = line.Split('\t');
-				if (parts.Length == 3 && (parts[1] == "int" || parts[1] == "float" || parts[1] == "string"))
+				if (parts.Length == 3 && (parts[1] == "int" || parts[1] == "float"))
 				{
 					s_Entries[Unescape(parts[0])] = (parts[1], Unescape(parts[2]));
 				}

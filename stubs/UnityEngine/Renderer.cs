@@ -32,16 +32,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Material sharedMaterial
-		{
-			get { return m_Material; }
-			set
-			{
-				m_Material = value;
-				m_OwnMaterial = false;
-			}
-		}
-
 		// On an active object, enabled, and its position inside the main camera's view.
 		public bool isVisible
 		{
