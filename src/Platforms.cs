@@ -14,11 +14,7 @@ public static class Platforms
 				case RuntimePlatform.Android:
 					return Platform.Android;
 				case RuntimePlatform.IPhonePlayer:
-					if (SystemInfo.deviceModel.StartsWith("iPad"))
-					{
-						return Platform.iPad;
-					}
-					return Screen.width >= 960 || Screen.height >= 960 ? Platform.iPhoneRetina : Platform.iPhone;
+					return Platform.iPhone;
 				default:
 					return Platform.Standalone;
 			}
