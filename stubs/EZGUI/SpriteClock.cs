@@ -8,7 +8,7 @@ internal class SpriteClock
 	internal int CurrentIndex = -1;
 	internal bool Playing;
 	internal bool Paused;
-	internal Delegate Completed;
+	internal Action Completed;
 
 	UVAnimation[] m_Source;
 	UVAnimation[] m_Anims = new UVAnimation[0];
@@ -96,18 +96,21 @@ internal class SpriteClock
 	}
 
 	// The sprite's frame: at the end of an animation, hides the sprite if the animation says so and
-	// returns the complete delegate to call (null when there is none or nothing ended).
-	internal Delegate Update(Action<bool> hide)
+	// calls the complete delegate.
+	internal void Update(Action<bool> hide)
 	{
 		if (!Advance(UnityEngine.Time.deltaTime))
 		{
-			return null;
+			return;
 		}
 		if (Current.onAnimEnd == UVAnimation.ANIM_END_ACTION.Hide)
 		{
 			hide(true);
 		}
-		return Completed;
+		if (Completed != null)
+		{
+			Completed();
+		}
 	}
 
 	// True when the animation ran out during this step.

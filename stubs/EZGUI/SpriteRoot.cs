@@ -1,20 +1,14 @@
-// Stand-in for EZ GUI's SpriteRoot (no art here): a sprite's width, bleed compensation and hiding, which turns its renderer off.
-using UnityEngine;
-
-public class SpriteRoot : MonoBehaviour
+// Stand-in for EZ GUI's SpriteRoot (no art here): a sprite's width, bleed compensation and whether it is hidden.
+public class SpriteRoot : AnimatedSprite
 {
 	public float width;
 
 	bool m_Hidden;
 
-	public virtual void Hide(bool tf)
+	public override void Hide(bool tf)
 	{
 		m_Hidden = tf;
-		Renderer r = GetComponent<Renderer>();
-		if (r != null)
-		{
-			r.enabled = !tf;
-		}
+		base.Hide(tf);
 	}
 
 	public bool IsHidden()
