@@ -112,11 +112,14 @@ public class FrontEndTests
 	}
 
 	[Fact]
-	public void ReturningFromAnEventOpensItsStandingsWithTheScoreMerged()
+	public void ReturningFromAnEventOpensItsStandingsWithTheScoresMergedIntoTheTopFives()
 	{
 		using (Play play = Play.AtFrontEnd())
 		{
 			MCP.thisInstance.SetLatestScoreValue(MCP.eEvents.BOXING, 3500);
+			MCP.thisInstance.SetLatestScoreValue(MCP.eEvents.RUNNING, 20000);
+			MCP.thisInstance.SetLatestScoreValue(MCP.eEvents.SWIMMING, 8001);
+			MCP.thisInstance.SetLatestScoreValue(MCP.eEvents.FENCING, 500);
 			MCP.thisInstance.SetStartMenu(FrontEndManager.eMenus.STANDINGS_MENU);
 			MCP.thisInstance.SetStandingsScreenStartEvent(MCP.eEvents.BOXING);
 			Application.LoadLevel("FrontEnd");
@@ -127,6 +130,12 @@ public class FrontEndTests
 			string[] scores = Regex.Matches(look, "HighScore\\d at \\S+ \\S+ \"(.*)\"").Select(m => m.Groups[1].Value).ToArray();
 			Assert.Equal(new[] { "5,001", "4,001", "3,500", "3,001", "2,001" }, scores);
 			Assert.Contains("score of 3,500 in Boxing", play.Do("tap StandingsEmailButton"));
+			string prefs = play.Do("prefs");
+			foreach (string pref in new[] { "dashScore0 = 20000", "dashScore1 = 10001", "dashScore4 = 7001", "swimScore2 = 8001", "swimScore3 = 8001",
+				"swimScore4 = 7001", "fencingScore4 = 1001", "soccerScore0 = 10001", "latestDashScore = 0", "dashScoreHighest = 20000" })
+			{
+				Assert.Contains(pref, prefs);
+			}
 		}
 	}
 
@@ -143,24 +152,6 @@ public class FrontEndTests
 			Assert.True(Get<AudioSource>("MenuMusic(Clone)").isPlaying);
 			IABAndroidManager.TestAnswerPaid("fencing01");
 			Assert.False(Get<UIButton>("BuyFencing").controlIsEnabled);
-		}
-	}
-
-	[Fact]
-	public void TopFiveMergeKeepsOrderDropsTheLastAndIgnoresZero()
-	{
-		using (Play play = Play.AtFrontEnd())
-		{
-			MCP.thisInstance.SetLatestScoreValue(MCP.eEvents.RUNNING, 20000);
-			MCP.thisInstance.SetLatestScoreValue(MCP.eEvents.SWIMMING, 8001);
-			MCP.thisInstance.SetLatestScoreValue(MCP.eEvents.FENCING, 500);
-			Application.LoadLevel("FrontEnd");
-			string prefs = play.Do("wait 1", "prefs");
-			foreach (string pref in new[] { "dashScore0 = 20000", "dashScore1 = 10001", "dashScore4 = 7001", "swimScore2 = 8001", "swimScore3 = 8001",
-				"swimScore4 = 7001", "fencingScore4 = 1001", "soccerScore0 = 10001", "latestDashScore = 0", "dashScoreHighest = 20000" })
-			{
-				Assert.Contains(pref, prefs);
-			}
 		}
 	}
 

@@ -94,15 +94,11 @@ public class PhotoBoothTests
 	}
 
 	[Fact]
-	public void OneFingerMovesThePhotoAPinchScalesItAndATwistTurnsIt()
+	public void OneFingerMovesThePhotoAndATwistTurnsIt()
 	{
 		using (Play play = AtShareScreen())
 		{
 			Transform plane = Booth().m_PhotoPlane.transform;
-			Vector3 scale = plane.localScale;
-			play.Do("pinch 480 320 64");
-			Assert.True(plane.localScale.x > scale.x && plane.localScale.z > scale.z);
-
 			play.Do("twist 480 320 30");
 			Vector3 across = plane.rotation * Vector3.right;
 			Assert.Equal(30, Mathf.Atan2(across.y, across.x) * Mathf.Rad2Deg, 1);

@@ -225,8 +225,9 @@ public class SoccerTests
 	[Fact]
 	public void PointsFollowTheRoundAndTheBonusCountsOnceARound()
 	{
-		int[] goal = { 100, 300, 500 };
-		int[] goalie = { 50, 100, 150 };
+		// Round 1's goal and goalie hit are the kick tests'.
+		int[] goal = { 0, 300, 500 };
+		int[] goalie = { 0, 100, 150 };
 		int[] bonus = { 500, 1000, 2000 };
 		using (Play play = AtSoccer())
 		{
@@ -234,8 +235,11 @@ public class SoccerTests
 			{
 				Assert.Equal((r + 1).ToString(), Hud("RoundText"));
 				int score = int.Parse(Hud("ScoreText"));
-				Game.GoalScored(0);
-				Game.GoalieHit(0);
+				if (r > 0)
+				{
+					Game.GoalScored(0);
+					Game.GoalieHit(0);
+				}
 				Game.BonusItemHit(0);
 				Game.BonusItemHit(0);
 				play.Do("frames 1");
