@@ -50,9 +50,8 @@ public class HelpScreen : MonoBehaviour
             // TapCoords a little.
             float percent = _elapsed / TotalAnimTime;
 
-            // Only the offset times percent is placed, not StartCoords plus it.
             _finger.GetComponent<EZScreenPlacement>().PositionOnScreen(
-                new Vector3(_motionPath.x * percent, _motionPath.y * percent, fingerZ));
+                new Vector3(StartCoords.x + _motionPath.x * percent, StartCoords.y + _motionPath.y * percent, fingerZ));
         }
         else if (!_tapIndicator.active)
         {

@@ -181,9 +181,10 @@ public class SoccerTests
 			HelpScreen help = Game.m_HelpScreen.GetComponent<HelpScreen>();
 			GameObject finger = GameObject.Find("HelpFinger(Clone)");
 			play.Do("wait 0.5");
+			Vector2 path = help.TapCoords - help.StartCoords;
 			Vector3 midway = OnScreen(finger.transform.position);
-			Assert.InRange(midway.x / help.TapCoords.x, 0.2f, 0.8f);
-			Assert.Equal(midway.x / help.TapCoords.x, midway.y / help.TapCoords.y, 2);
+			Assert.InRange((midway.x - help.StartCoords.x) / path.x, 0.2f, 0.8f);
+			Assert.Equal((midway.x - help.StartCoords.x) / path.x, (midway.y - help.StartCoords.y) / path.y, 2);
 			Assert.Null(GameObject.Find("HelpTap(Clone)"));
 			play.Do("wait 1.5");
 			GameObject tap = GameObject.Find("HelpTap(Clone)");

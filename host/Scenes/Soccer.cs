@@ -98,7 +98,7 @@ public static class SoccerScene
 		HelpScreen help = soccer.m_HelpScreen.AddComponent<HelpScreen>();
 		help.Finger = (GameObject)Resources.Load("soccer/HelpFinger");
 		help.TapIndicator = (GameObject)Resources.Load("soccer/HelpTap");
-		help.StartCoords = new Vector2(0, 0);
+		help.StartCoords = new Vector2(160, 100);
 		help.TapCoords = new Vector2(560, 300);
 		help.TotalAnimTime = 1.5f;
 		Build.Button("HelpScreen", soccer.m_HelpScreen, soccer, 0, -250, -1);
