@@ -1012,8 +1012,7 @@ public class FrontEndManager : MonoBehaviour
 		for (int i = 0; i < m_EventsListItems.Length; i++)
 		{
 			Vector3 origPos = m_EventsListItems[i].gameObject.transform.localPosition;
-			// Each call adds this z offset to the items' current local position.
-			m_EventsListItems[i].gameObject.transform.localPosition += new Vector3(0f, 0f, -0.57f);
+			m_EventsListItems[i].gameObject.transform.localPosition = new Vector3(origPos.x, origPos.y, -0.57f);
 			m_EventsListItems[i].SetControlState(UIButton.CONTROL_STATE.NORMAL);
 			m_EventsListItems[i].SetControlState(UIButton.CONTROL_STATE.NORMAL);
 			m_EventsListItems[i].selected = false;

@@ -38,6 +38,7 @@ public class FrontEndTests
 				Assert.Contains("  " + steps[i, 1] + " at", look);
 				Assert.DoesNotContain("  " + steps[i, 2] + " at", look);
 			}
+			Assert.Equal(-0.57f, Get<UIListItem>("DashItem").transform.localPosition.z, 3);
 		}
 	}
 
