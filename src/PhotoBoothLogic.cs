@@ -53,12 +53,14 @@ public partial class PhotoBooth
 		if( bytes == null || bytes.Length == 0 )
 		{
 			Debug.LogError("*******<Android> ERROR: invalid bytes for screen shot");
-			yield break;
+			m_MCP.HideBezel();
 		}
-
-		// The upload result arrives in facebookAndroidPhotoCallback, which hides the bezel. The
-		// buttons are restored right away without waiting.
-		Facebook.instance.postImage( bytes, msg, facebookAndroidPhotoCallback );
+		else
+		{
+			// The upload result arrives in facebookAndroidPhotoCallback, which hides the bezel. The
+			// buttons are restored right away without waiting.
+			Facebook.instance.postImage( bytes, msg, facebookAndroidPhotoCallback );
+		}
 
 		if( m_BackButton != null )
 		{
@@ -203,13 +205,15 @@ public partial class PhotoBooth
 		if( bytes == null || bytes.Length == 0 )
 		{
 			Debug.LogError("*******<Android> ERROR: invalid bytes for screen shot");
-			yield break;
+			m_MCP.HideBezel();
 		}
-		
-		// The post is fired without a result here. The post type is recorded right after it.
-		TwitterAndroid.postUpdateWithImage(msg, bytes);
+		else
+		{
+			// The post is fired without a result here. The post type is recorded right after it.
+			TwitterAndroid.postUpdateWithImage(msg, bytes);
 
-		m_MCP.SetTwitterPostType( MCP.eTwitterPostType.PHOTO_TWITTER );
+			m_MCP.SetTwitterPostType( MCP.eTwitterPostType.PHOTO_TWITTER );
+		}
 
 		if( m_BackButton != null )
 		{
@@ -279,8 +283,8 @@ public partial class PhotoBooth
 
 
 	/// <summary>
-	/// The bezel is shown here, and on Android it is hidden inside StartEmailPhoto before the
-	/// composer opens.
+	/// The bezel is shown here and hidden inside StartEmailPhoto, on Android before the composer
+	/// opens.
 	/// </summary>
 	private void EmailButton() 
 	{
@@ -307,7 +311,7 @@ public partial class PhotoBooth
 
 		Debug.Log("Sending email photobooth with subject: " + subject + " and msg: " + msg);
 		
-		// Only Android captures and opens the composer. Other platforms only log the event.
+		// Only Android captures and opens the composer. Other platforms only hide the bezel.
 		if( Application.platform == RuntimePlatform.Android )
 		{	
 			// Need to wait until the image is written before we can use it to email
@@ -324,18 +328,23 @@ public partial class PhotoBooth
 			
 			// The empty first argument leaves the recipient field blank.
 			EtceteraAndroid.showEmailComposer("", subject, msg, false, saveImagePath);
-			if( m_BackButton != null )
-			{
-				((Component)m_BackButton).gameObject.SetActiveRecursively(true);
-			}
-	
-			if( m_ShareButtons != null )
-			{
-				m_ShareButtons.SetActiveRecursively(true);
-			}
-
-			Localization.Localize();
 		}
+		else
+		{
+			m_MCP.HideBezel();
+		}
+
+		if( m_BackButton != null )
+		{
+			((Component)m_BackButton).gameObject.SetActiveRecursively(true);
+		}
+
+		if( m_ShareButtons != null )
+		{
+			m_ShareButtons.SetActiveRecursively(true);
+		}
+
+		Localization.Localize();
 
 		// Logged after the Android branch whether or not a composer was opened.
 		m_MCP.LogFlurryEvent( "Photo Email", false );
