@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections;
 using System.Text;
 
 /* The photobooth has 2 screens. The 1st screen is the "pick aladeen" screen
@@ -49,8 +50,8 @@ public partial class PhotoBooth : MonoBehaviour
 	private Vector2 PreSaveImageSize = new Vector2(0,0);
 	private Vector2 PostSaveImageSize = new Vector2(0,0);
 	/// <summary>
-	/// Width divided by height of the chosen photo. It is set in ProcessTexture and used by pinch
-	/// scaling. Until a photo is processed it is 0, so a pinch then changes only z.
+	/// Width divided by height of the chosen photo. It is set in ProcessTexture, or from the plane
+	/// off Android, and used by pinch scaling.
 	/// </summary>
 	private float m_PolyAspectRatio;
 	private enum ePBScreens
@@ -339,17 +340,27 @@ public partial class PhotoBooth : MonoBehaviour
 		}
 		else
 		{
-			// Off Android the current screen is captured and used as the photo texture, and the
-			// share screen opens at once.
-			Texture2D screenShot = new Texture2D( Screen.width, Screen.height, TextureFormat.RGB24, false);
-			screenShot.ReadPixels( new Rect(0,0,Screen.width, Screen.height), 0, 0,false);	// false indicates no mipmap
-			screenShot.Apply();
-
-			m_PhotoPlane.renderer.material.mainTexture = screenShot;
-
-			GoToShareScreen();
+			StartCoroutine(CaptureScreenAsPhoto());
 		}
 	}	// private void AladeenPickCallback()
+
+	/// <summary>
+	/// Off Android the current screen, read at the end of the frame, is used as the photo texture,
+	/// and the share screen opens. The plane keeps its proportions, so a pinch scales it by them.
+	/// </summary>
+	private IEnumerator CaptureScreenAsPhoto()
+	{
+		yield return new WaitForEndOfFrame();
+
+		Texture2D screenShot = new Texture2D( Screen.width, Screen.height, TextureFormat.RGB24, false);
+		screenShot.ReadPixels( new Rect(0,0,Screen.width, Screen.height), 0, 0,false);	// false indicates no mipmap
+		screenShot.Apply();
+
+		m_PhotoPlane.renderer.material.mainTexture = screenShot;
+		m_PolyAspectRatio = m_PhotoPlane.transform.localScale.x / m_PhotoPlane.transform.localScale.z;
+
+		GoToShareScreen();
+	}
 
 	
 	// called when we select a button in an alert view
