@@ -1216,9 +1216,9 @@ public class Fighting : MonoBehaviour
                 
 		PlayerPrefs.SetInt(eventName + "-TotalDisabled", _totalDisabled);
 		
-		if (m_MCP == null) { Debug.LogError("ERROR: null MCP for fighting achievements"); return; }
+		if (m_MCP == null) { Debug.LogError("ERROR: null MCP for fighting achievements"); }
 		// Counts above 60 skip the milestone checks.
-		if (_totalDisabled > 0 && _totalDisabled <= DISABLED_TARGET_2)
+		else if (_totalDisabled > 0 && _totalDisabled <= DISABLED_TARGET_2)
 		{
 			if (_totalDisabled == DISABLED_TARGET_1)
 			{
@@ -1254,7 +1254,7 @@ public class Fighting : MonoBehaviour
             if (_allTargetsHit)
 			{
 				PlayerPrefs.SetInt("boxing-AllTargetsHit", 1);
-				m_MCP.AchievementUpdate(MCP.eAchievements.HIT_ALL_BOXING_TARGETS, 100);
+				if (m_MCP != null) { m_MCP.AchievementUpdate(MCP.eAchievements.HIT_ALL_BOXING_TARGETS, 100); }
 			}
 			
 			if (m_MCP != null) { m_MCP.LogFlurryEvent ("Boxing Level 3 Complete"); }
@@ -1267,7 +1267,7 @@ public class Fighting : MonoBehaviour
 			if (_allTargetsHit)
 			{
 				PlayerPrefs.SetInt("fencing-AllTargetsHit", 1);
-				m_MCP.AchievementUpdate(MCP.eAchievements.HIT_ALL_FENCING_TARGETS, 100);
+				if (m_MCP != null) { m_MCP.AchievementUpdate(MCP.eAchievements.HIT_ALL_FENCING_TARGETS, 100); }
 			}
 			
 			if (m_MCP != null) { m_MCP.LogFlurryEvent ("Fencing Level 3 Complete"); }

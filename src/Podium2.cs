@@ -38,9 +38,11 @@ public class Podium2 : MonoBehaviour
 		
 		int aladeenScore = 0;
 		
-		// m_MCP is used here even when it was not found, although only a warning is logged above.
-		aladeenScore = aladeenScore = m_MCP.GetLatestScoreValue(MCP.eEvents.SOCCER);
-		m_MCP.PostLeaderBoardScore(MCP.eEvents.SOCCER, aladeenScore);
+		if (m_MCP != null)
+		{
+			aladeenScore = aladeenScore = m_MCP.GetLatestScoreValue(MCP.eEvents.SOCCER);
+			m_MCP.PostLeaderBoardScore(MCP.eEvents.SOCCER, aladeenScore);
+		}
 		
 		m_AladeenScore.GetComponent<SpriteText>().Text = aladeenScore.ToString();
 		// Rival scores are truncated, e.g. 1000 gives 50 and 20.
