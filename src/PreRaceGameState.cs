@@ -125,8 +125,8 @@ public class PreRaceGameState : IGameStateController {
 			{
 				int randomStartVo = Random.Range(0, startVosCount);
 				_gameController.persistentData.GetComponent<PersistentData>().StartVO[randomStartVo].Play();
-				// Nulling the played entry means a later pick of the same index would fail to
-				// play.
+				// The played entry is nulled, and PersistentData.cleanup drops it before the next
+				// heat picks.
 				_gameController.persistentData.GetComponent<PersistentData>().StartVO[randomStartVo] = null;
 			}
 		}

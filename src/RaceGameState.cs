@@ -474,7 +474,7 @@ public class RaceGameState : IGameStateController
 		}
 		
 		_totalHits ++;
-		if(_totalHits == _randomVOHit)
+		if(_totalHits >= _randomVOHit)
 		{
 			int totalVO = _gameController.persistentData.GetComponent<PersistentData>().HitVO.Length;
 			if(totalVO > 0)
@@ -483,9 +483,9 @@ public class RaceGameState : IGameStateController
 				if(playHitVO(_gameController.persistentData.GetComponent<PersistentData>().HitVO[reqvoIndex]))
 				{
 					_hitVOsPlayed++;
-					// The next hit line is 0 to 4 kills later. With a zero gap, _totalHits has
-					// already passed the target and no further hit line plays.
-					_randomVOHit = UnityEngine.Random.Range(_randomVOHit, _randomVOHit + 5);
+					// The next hit line is 1 to 4 kills later. A refused line is tried again on
+					// the next kill.
+					_randomVOHit = UnityEngine.Random.Range(_totalHits + 1, _totalHits + 5);
 					_gameController.persistentData.GetComponent<PersistentData>().HitVO[reqvoIndex] = null;
 				}
 			}
@@ -597,9 +597,8 @@ public class RaceGameState : IGameStateController
 			return false;
 		}
 		
-		// A line is refused if the clip's playback position is greater than the seconds left in
-		// the heat.
-		if(_currentlyPlayingVO != null || source.time > _gameController.heatTimes[_gameData.level - 1] - _raceCount)
+		// A line is refused if the clip is longer than the seconds left in the heat.
+		if(_currentlyPlayingVO != null || source.clip.length > _gameController.heatTimes[_gameData.level - 1] - _raceCount)
 		{
 			return false;
 		}
