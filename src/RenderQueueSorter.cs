@@ -37,6 +37,7 @@ public class RenderQueueSorter : MonoBehaviour
 			}
 		}
 		
+		queuesSet = true;
 		// we no longer need it.
 		Destroy(this);
 	}
