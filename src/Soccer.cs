@@ -60,7 +60,7 @@ public class Soccer : MonoBehaviour
     int[][] m_GoaliePaths;
 
     public GameObject[] m_AimLocators;
-    Transform[] m_AimStartLocations = null;
+    Vector3[] m_AimStartLocations = null;
     Vector3 m_InputStartWorldPos = new Vector3(0.0f, 0.0f, 0.0f);
 
     public GameObject[] m_Goalies;
@@ -219,12 +219,11 @@ public class Soccer : MonoBehaviour
             return;
         }
 
-        // Only the transforms are stored, so later resets read the locators' current positions.
-        m_AimStartLocations = new Transform[2]; 
+        m_AimStartLocations = new Vector3[2]; 
         for (int a = 0; a < 2; ++a)
         {
             m_AimLocators[a].active = false;
-            m_AimStartLocations[a] = m_AimLocators[a].transform;
+            m_AimStartLocations[a] = m_AimLocators[a].transform.localPosition;
         }
 
         m_PostGameSuperShot = false;
@@ -454,10 +453,8 @@ public class Soccer : MonoBehaviour
     {
         for (int a = m_StartingOrder.Length - 1; a > 0; --a)
         {
-            // Random.Range with int arguments excludes the upper bound, so randInt falls in [0,
-            // a-1] and the element at a always moves; with three entries this gives a cyclic shift
-            // rather than any ordering.
-            Int32 randInt = UnityEngine.Random.Range(0, a);
+            // Random.Range with int arguments excludes the upper bound, so randInt falls in [0, a].
+            Int32 randInt = UnityEngine.Random.Range(0, a + 1);
             Int32 tempInt = m_StartingOrder[a];
             m_StartingOrder[a] = m_StartingOrder[randInt];
             m_StartingOrder[randInt] = tempInt;
@@ -653,9 +650,7 @@ public class Soccer : MonoBehaviour
                     m_VO.clip = m_ScoreVOClips[getClipID(m_ScoreVOClips)];
                     break;
                 case VO_TYPES.STANDS:
-                    // The STANDS case draws from the score clips; m_StandsVOClips is assigned per
-                    // round but not read here.
-                    m_VO.clip = m_ScoreVOClips[getClipID(m_ScoreVOClips)];
+                    m_VO.clip = m_StandsVOClips[getClipID(m_StandsVOClips)];
                     break;
             }
 
@@ -675,7 +670,7 @@ public class Soccer : MonoBehaviour
         for (int a = 0; a < 2; ++a)
         {
             m_AimLocators[a].active = false;
-            m_AimLocators[a].transform.localPosition = m_AimStartLocations[a].localPosition; 
+            m_AimLocators[a].transform.localPosition = m_AimStartLocations[a]; 
         }
     }
 
