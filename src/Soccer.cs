@@ -1479,13 +1479,14 @@ public class Soccer : MonoBehaviour
 
     void HelpScreen()
     {
-        // Closing the first-time help screen starts the round card timer again instead of going
-        // back to the pause menu.
+        // Closing the first-time help screen starts the round card timer again. The pause menu
+        // comes back only if the game was paused meanwhile.
         if (m_PreGameHelpScreen)
         {
             m_PreGameHelpScreen = false;
             m_RoundCardTimer = ROUND_CARD_TIME;
 			m_HelpScreen.active = false;
+            if (m_isPaused) TogglePause(false, true, true, true);
             return;
         }
 

@@ -85,6 +85,19 @@ public class SoccerTests
 	}
 
 	[Fact]
+	public void GoingAwayDuringTheFirstHelpKeepsThePauseMenuAfterItCloses()
+	{
+		using (Play play = AtSoccer(true))
+		{
+			play.Do("wait 3", "away", "tap HelpButton", "tap HelpScreen");
+			Assert.True(Game.m_ResumeButton.activeSelf);
+			play.Do("tap ResumeButton", "wait 3");
+			Assert.Equal("1", Hud("RoundText"));
+			Assert.True(Game.m_PauseButton.activeSelf);
+		}
+	}
+
+	[Fact]
 	public void AKickIntoTheGoalScores()
 	{
 		using (Play play = AtSoccer())
