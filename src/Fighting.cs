@@ -1080,7 +1080,7 @@ public class Fighting : MonoBehaviour
 						{
 							m_AladeenMissSFX.Play();
 						}
-
+						break;
 					}
                 }
 				

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -82,6 +83,26 @@ public class FightTests
 			play.Do("wait 0.5");
 			Assert.Equal(new[] { "100" }, play.Shown("ScoreText"));
 			Assert.Equal(new[] { "7" }, play.Shown("CounterText"));
+		}
+	}
+
+	[Fact]
+	public void AMissInTheTargetsLastFrameUsesUpThatTargetOnlyAndSoDoesTheNextMiss()
+	{
+		using (Play play = Pick("BoxingItem"))
+		{
+			Fighting fight = GameObject.Find("Fighting").GetComponent<Fighting>();
+			FieldInfo waited = typeof(Fighting).GetField("m_CurWaitForInputTime", BindingFlags.NonPublic | BindingFlags.Instance);
+			FieldInfo target = typeof(Fighting).GetField("m_CurTarget", BindingFlags.NonPublic | BindingFlags.Instance);
+			Target(play);
+			while ((float)waited.GetValue(fight) + Time.deltaTime <= fight.targetInputTime[0])
+			{
+				play.Do("frames 1");
+			}
+			play.Do("click 100 100");
+			Answer(play, MISS);
+			Target(play);
+			Assert.Equal(2, (int)target.GetValue(fight));
 		}
 	}
 
